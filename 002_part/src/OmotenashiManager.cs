@@ -116,7 +116,7 @@ public class OmotenashiManager : SingletonBase<OmotenashiManager>
 			}
 			
 			l_AfterStr += l_StrSrcLineArr[i];
-			l_AfterStr += "\n";
+			if( i != l_StrSrcLineArr.Length - 1 ) l_AfterStr += "\n";
 		}
 
 		return l_AfterStr;
@@ -225,9 +225,26 @@ public class OmotenashiManager : SingletonBase<OmotenashiManager>
 	{
 	}
 
+	/// <summary>
+	/// In the editor, rewrites the manifest and the plist when the app id changes or an update is
+	/// forced.
+	/// </summary>
 	protected override void UpdateEdit( )
 	{
 		base.UpdateEdit( );
+
+		gThisEdit = this;
+		gAppId = _AppId;
+		gStrOmotenashiManifestBegin = _StrOmotenashiManifestBegin;
+		gStrOmotenashiManifestEnd = _StrOmotenashiManifestEnd;
+
+		if( gAppId != gAppIdLast || _ForceUpdateManifestAndPlist )
+		{
+			UpdateManifest( );
+			UpdatePlist( );
+			gAppIdLast = gAppId;
+			_ForceUpdateManifestAndPlist = false;
+		}
 	}
 
 	public void ShowAd(int id = 1)
