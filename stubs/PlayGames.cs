@@ -26,11 +26,7 @@ namespace GooglePlayGames
 
 		public ILocalUser localUser => user;
 
-		public static PlayGamesPlatform Activate()
-		{
-			Social.Active = Instance;
-			return Instance;
-		}
+		public static void Activate() => Social.Active = Instance;
 
 		internal void Answer(Action<bool> callback, Action keep)
 		{
