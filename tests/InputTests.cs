@@ -91,14 +91,19 @@ public class InputTests : SceneTest
 		void ToggleSwitch() => toggles++;
 	}
 
+	/// <summary>A spring switch under a parent whose receiver counts the toggles.</summary>
+	static (SwitchReceiver, GameObject, SpringSwitcher) AddSpringSwitch()
+	{
+		var parent = new GameObject("Switches");
+		var child = new GameObject("Spring");
+		child.transform.parent = parent.transform;
+		return (parent.AddComponent<SwitchReceiver>(), child, child.AddComponent<SpringSwitcher>());
+	}
+
 	[Fact]
 	public void ASpringSwitchTapTogglesItsParentOnlyWhilePlayAllows()
 	{
-		var parent = new GameObject("Switches");
-		var receiver = parent.AddComponent<SwitchReceiver>();
-		var child = new GameObject("Spring");
-		child.transform.parent = parent.transform;
-		var spring = child.AddComponent<SpringSwitcher>();
+		var (receiver, child, spring) = AddSpringSwitch();
 		Frames();
 		child.SendMessage("OnTapDown");
 		Assert.Equal(1, receiver.toggles);
@@ -122,11 +127,8 @@ public class InputTests : SceneTest
 	public void OnStage11ATutorialSpringSwitchStillToggles()
 	{
 		Application.loadedLevelName = "stage_11";
-		var parent = new GameObject("Switches");
-		var receiver = parent.AddComponent<SwitchReceiver>();
-		var child = new GameObject("Spring");
-		child.transform.parent = parent.transform;
-		child.AddComponent<SpringSwitcher>().TutorialLock();
+		var (receiver, child, spring) = AddSpringSwitch();
+		spring.TutorialLock();
 		Frames();
 		child.SendMessage("OnTapDown");
 		Assert.Equal(1, receiver.toggles);
