@@ -1,6 +1,7 @@
 // Stand-in for the Google Play Games plugin: the sign-in and achievements service is not rebuilt.
 // It keeps what it is sent so that a run can read the result, and answers each call on the next
-// frame: success, unless a test's own call sets refuse.
+// frame, or within the call when a test sets answerAtOnce as the plugin does for a signed-out user:
+// success, unless a test's own call sets refuse.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,7 +14,7 @@ namespace GooglePlayGames
 	{
 		public static PlayGamesPlatform Instance = new PlayGamesPlatform();
 
-		public bool refuse;
+		public bool refuse, answerAtOnce;
 		/// <summary>Progress per achievement id; 100 is complete.</summary>
 		public readonly Dictionary<string, double> progress = new Dictionary<string, double>();
 		public readonly Dictionary<string, int> increments = new Dictionary<string, int>();
@@ -31,11 +32,12 @@ namespace GooglePlayGames
 		internal void Answer(Action<bool> callback, Action keep)
 		{
 			bool success = !refuse;
-			PlayerLoop.Later(() =>
+			Action answer = () =>
 			{
 				if (success) keep();
 				callback?.Invoke(success);
-			});
+			};
+			if (answerAtOnce) answer(); else PlayerLoop.Later(answer);
 		}
 
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback) =>

@@ -120,6 +120,19 @@ public class GameServiceTests : SceneTest
 	}
 
 	[Fact]
+	public void AReportRefusedWithinTheCallIsStillSentAgain()
+	{
+		StartSession();
+		games._RetryInter = 1;
+		Service.refuse = Service.answerAtOnce = true;
+		games.SendScore(LeaderBoardEnum.LeaderBoard1, 100);
+		Service.refuse = false;
+		Frames(14);
+		Assert.Equal(100, Service.scores["lb1"]);
+		Assert.Null(games.FindSendGameServiceById("lb1"));
+	}
+
+	[Fact]
 	public void AnIdenticalReportResendsThePendingOne()
 	{
 		StartSession();

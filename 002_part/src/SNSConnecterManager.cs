@@ -54,13 +54,13 @@ public class SNSConnecterManager : SingletonBase<SNSConnecterManager>
 		{	
 			DebugManager.Button ( "TwitterPost" , ( ) =>
 		         {
-						SNSConnect_.Post ( SNSConnect.SNSConnector. SNSType.Twitter, "Twitter Message http://yahoo.co.jp #テスト", null, null, null );
+						TwitterPost( "Twitter Message http://yahoo.co.jp #テスト" );
 				 } );
 			
 			DebugManager.Button ( "TwitterPostWithImage" , ( ) =>
 		         {
 						GetScreenShot();
-						SNSConnect_.Post ( SNSConnect.SNSConnector. SNSType.Twitter, "Twitter Message http://yahoo.co.jp #image", imagePath(), null, null );
+						TwitterPostWithImage( "Twitter Message http://yahoo.co.jp #image" , imagePath() );
 				 } );
 		}
     }

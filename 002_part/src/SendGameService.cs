@@ -76,6 +76,8 @@ public class SendGameService
 
 	public void Access( )
 	{
+		_AccessStat = AccessStat.accsessing;
+
 		switch( _Type )
 		{
 		case Type.reveal:
@@ -134,7 +136,6 @@ public class SendGameService
 			});
 			break;
 		}
-		_AccessStat = AccessStat.accsessing;
 
 
 		DebugManager.Log( _StrName , _Type , _StrId , _StrVal );
