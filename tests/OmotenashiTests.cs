@@ -13,10 +13,11 @@ public class OmotenashiTests : SceneTest
 	public OmotenashiTests()
 	{
 		string source = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(source, "002_part"))) source = Path.GetDirectoryName(source);
+		const string template = "/Assets/GarvevikFramework/OmotenashiManifest.txt";
+		while (!File.Exists(source + template)) source = Path.GetDirectoryName(source);
 		Directory.CreateDirectory(project + "/Assets/GarvevikFramework");
 		Directory.CreateDirectory(project + "/Assets/Plugins/Android");
-		File.Copy(source + "/002_part/src/OmotenashiManifest.txt", project + "/Assets/GarvevikFramework/OmotenashiManifest.txt");
+		File.Copy(source + template, project + template);
 		Application.isPlaying = false;
 		omotenashi = managers.AddComponent<OmotenashiManager>();
 		omotenashi._ForceUpdateManifestAndPlist = true;
