@@ -40,10 +40,7 @@ public class GameServiceManager : SingletonBase<GameServiceManager>
 				return _IsSignedInForEditorDeb;
 			}
 
-			bool a = false;
-			a = Social.localUser.authenticated;
-
-			return a;
+			return Social.localUser.authenticated;
 		}
 	}
 

@@ -46,10 +46,6 @@ public class OmotenashiManager : SingletonBase<OmotenashiManager>
 
 	void Start()
 	{
-		bool l_isDebugBuild = false;
-
-		if( UnityEngine.Debug.isDebugBuild )
-			l_isDebugBuild = true;
 	}
 
 	protected override void OnGUIRun( )

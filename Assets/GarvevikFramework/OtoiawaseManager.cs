@@ -21,13 +21,11 @@ public class OtoiawaseManager : SingletonBase<OtoiawaseManager> {
 			return;
 		}
 
-		string l_StrUserId = string.Empty;
 		string l_StrDevice = SystemInfo.deviceModel;
 		string l_StrOs = SystemInfo.operatingSystem;
 		string l_StrRevision = BundleVersion.version;
 		string l_StrGameId = _GameId;
 		
-		l_StrUserId = WWW.EscapeURL( l_StrUserId );
 		l_StrDevice = WWW.EscapeURL( l_StrDevice );
 		l_StrOs = WWW.EscapeURL( l_StrOs );
 		l_StrRevision = WWW.EscapeURL( l_StrRevision );

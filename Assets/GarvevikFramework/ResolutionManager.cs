@@ -14,12 +14,12 @@ public class ResolutionManager : SingletonBase<ResolutionManager> {
 	/// </summary>
 	protected override void AwakeRun( )
 	{
-		float l_fShrinkRatio = ( float )_BaseHeight / ( float )Screen.height;
+		float l_fShrinkRatio = ( float )_BaseHeight / Screen.height;
 	
 		if( l_fShrinkRatio > 1.0f ) l_fShrinkRatio = 1.0f;
 		
-		int l_iAfterScreenSizeX = ( int )( ( float )Screen.width * l_fShrinkRatio );
-		int l_iAfterScreenSizeY = ( int )( ( float )Screen.height * l_fShrinkRatio );
+		int l_iAfterScreenSizeX = ( int )( Screen.width * l_fShrinkRatio );
+		int l_iAfterScreenSizeY = ( int )( Screen.height * l_fShrinkRatio );
 		
 		Screen.SetResolution( l_iAfterScreenSizeX , l_iAfterScreenSizeY , false );
 	}

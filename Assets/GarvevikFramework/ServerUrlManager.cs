@@ -18,9 +18,7 @@ public class ServerUrlManager : SingletonBase<ServerUrlManager>
 	{
 		get
 		{
-			string l_Url=null;
-
-			l_Url = instance._UrlProduct.Replace("example", instance._ProjectName) + instance._ProjectName;
+			string l_Url = instance._UrlProduct.Replace("example", instance._ProjectName) + instance._ProjectName;
 			if(l_Url==null) throw new NullReferenceException("Undefined environment symbol");
 
 			return l_Url;

@@ -28,7 +28,7 @@ public class Menu : UnityEngine.MonoBehaviour
 	}
 	public virtual  void OnGUI()
 	{
-		UnityEngine.GUI.skin = ((UnityEngine.GUISkin)(null));
+		UnityEngine.GUI.skin = null;
 		if (this.flag_btn_title)
 		{
 			// Clicking play hides the title buttons and shows the return and stage buttons on the
@@ -53,7 +53,7 @@ public class Menu : UnityEngine.MonoBehaviour
 		}
 		// The flag is tested first, so the return button is neither drawn nor clickable while it
 		// is false.
-		if ((this.flag_btn_return && UnityEngine.GUI.Button(new UnityEngine.Rect(0, 600, 120, 120), this.img_btn_return)))
+		if (this.flag_btn_return && UnityEngine.GUI.Button(new UnityEngine.Rect(0, 600, 120, 120), this.img_btn_return))
 		{
 			// Going back restores the title buttons and hides both the return and the stage
 			// buttons.

@@ -7,9 +7,6 @@ public class TransitionEffect : UnityEngine.MonoBehaviour
 	public UnityEngine.GameObject img_shutter_right;
 	public UnityEngine.GameObject main_camera;
 	public float moving_distance;
-	public TransitionEffect()
-	{
-	}
 	public virtual  void Start()
 	{
 	}
@@ -27,24 +24,21 @@ public class TransitionEffect : UnityEngine.MonoBehaviour
 	}
 	public virtual  void Open(object next_screen)
 	{
-		object _next_screen = next_screen;
-		if (!(next_screen is System.String))
+		if (!(next_screen is string))
 		{
 			// The message may carry a non-string value; Boo's coercion turns it into the name used
 			// for the lookup.
-			_next_screen = ((string)Boo.Lang.Runtime.RuntimeServices.Coerce(_next_screen, typeof(string)));
+			next_screen = Boo.Lang.Runtime.RuntimeServices.Coerce(next_screen, typeof(string));
 		}
-		// Find returns null when no active object has this name, and the next line then throws
-		// before the panels reopen.
-		UnityEngine.GameObject target = UnityEngine.GameObject.Find(((string)_next_screen));
-		float position = target.transform.position.x;
+		// Find returns null when no active object has this name, and reading its position then
+		// throws before the panels reopen.
+		UnityEngine.GameObject target = UnityEngine.GameObject.Find((string)next_screen);
 		UnityEngine.Vector3 vector = this.main_camera.transform.position;
 		// The camera takes the target's x and y but keeps its own z.
-		vector.x = position;
+		vector.x = target.transform.position.x;
 		this.main_camera.transform.position = vector;
-		float y = target.transform.position.y;
 		UnityEngine.Vector3 vector2 = this.main_camera.transform.position;
-		vector2.y = y;
+		vector2.y = target.transform.position.y;
 		this.main_camera.transform.position = vector2;
 		iTween.MoveTo(this.img_shutter_left, new Hashtable {{"x", -2.04f}, {"easeType", "easeOutExpo"}, {"loopType", "none"}, {"time", 0.5f}, {"delay", 0.1f}});
 		iTween.MoveTo(this.img_shutter_right, new Hashtable {{"x", 1.85f}, {"easeType", "easeOutExpo"}, {"loopType", "none"}, {"time", 0.5f}, {"delay", 0.1f}});
