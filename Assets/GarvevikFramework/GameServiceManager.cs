@@ -95,14 +95,14 @@ public class GameServiceManager : SingletonBase<GameServiceManager>
 			string[] l_strArrLine = l_strArr[n].Split( '&' );
 			SendGameService.Type l_Type = (SendGameService.Type)int.Parse( l_strArrLine[0] );
 			int l_iListNumber = int.Parse( l_strArrLine[1] );
-			string l_iVal = l_strArrLine[2];
+			string l_StrVal = l_strArrLine[2];
 
 			if( l_Type == SendGameService.Type.score )
 				l_info = GameServiceIdManager.instance._AndroidLeaderBoardInfoList[l_iListNumber];
 			else
 				l_info = GameServiceIdManager.instance._AndroidAchievmentInfoList[l_iListNumber];
 
-			new SendGameService( l_info._Name , l_Type , l_info._Id , l_iVal );
+			new SendGameService( l_info._Name , l_Type , l_info._Id , l_StrVal );
 		}
 	}
 
